@@ -101,9 +101,9 @@ public class PlayTests
         using Game g = new Game();
         g.Play(O("X010", 18, 0, C("P031", 18, 0), C("P032", 18.5, 0), C("P033", 19, 0), C("P034", 19.5, 0)),
             O("M002", 18, 1), O("M003", 18.5, 1), O("M004", 19, 1));
-        g.Run("enter P031 M003", "enter P032 M003", "enter P033 M004", "frames 30");
+        g.Run("enter P031 M002", "enter P032 M003", "enter P033 M002", "frames 30");
         Assert.Equal(0, g.Pos("P034").y);
-        Assert.Contains("play door", g.Run("enter P031 M002", "frames 30"));
+        Assert.Contains("play door", g.Run("enter P033 M004", "frames 30"));
         Assert.True(g.Pos("P034").y > 0.05f);
     }
 
