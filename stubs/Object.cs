@@ -56,7 +56,6 @@ namespace UnityEngine
         bool active = true;
         public string tag = "Untagged";
         public Transform transform { get; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name)
         {
@@ -65,7 +64,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public void SetActive(bool value) { active = value; }
 

@@ -57,10 +57,10 @@ public class MenuTests
         g.Data.setLevelState(2, "C");
         g.Data.setLevelState(3, "U");
         g.Run("scene 2", "frames 2");
-        Assert.False(g.Obj("IapPanel").activeSelf);
+        Assert.False(g.Obj("IapPanel").activeInHierarchy);
         Assert.Equal("", g.Run("click LEVEL-SELECT4", "frames 30"));
         g.Run("click LEVEL-SELECT3");
-        Assert.True(g.Obj("IapPanel").activeSelf);
+        Assert.True(g.Obj("IapPanel").activeInHierarchy);
         string o = g.Run("click LEVEL-SELECT2", "frames 30");
         Assert.Equal(2, g.Data.getLevel());
         Assert.Contains("play select", o);
@@ -73,10 +73,10 @@ public class MenuTests
         using Game g = new Game();
         g.Data.setLevelState(6, "C");
         g.Run("scene 2", "frames 1");
-        Assert.False(g.Obj("IapPanel").activeSelf);
+        Assert.False(g.Obj("IapPanel").activeInHierarchy);
         g.EditSave("\"unlocked\":true", "\"unlocked\":false");
         g.Run("scene 2", "frames 1");
-        Assert.True(g.Obj("IapPanel").activeSelf);
+        Assert.True(g.Obj("IapPanel").activeInHierarchy);
     }
 
     [Fact]

@@ -150,7 +150,7 @@ public class PlayTests
             g.Level(level, Robot(0, 0), O("S003", 2, 0));
             g.Run("scene 3", "frames 10");
             Assert.DoesNotContain("scene", g.Run("enter S003 P001", "frames 120"));
-            Assert.True(g.Obj(level == 3 ? "RatePanel" : "FinishPanel").activeSelf);
+            Assert.True(g.Obj(level == 3 ? "RatePanel" : "FinishPanel").activeInHierarchy);
         }
     }
 
@@ -197,7 +197,7 @@ public class PlayTests
         Assert.StartsWith("open http://www.game.example/solutions", g.Run("press GameCanvas BtnWalkthrough"));
         Assert.StartsWith("open https://www.facebook.com/sharer.php", g.Run("press GameCanvas FinishShare"));
         g.Run("press GameCanvas ToggleRate", "press GameCanvas ToggleFinish", "press GameCanvas BtnCam");
-        Assert.True(g.Obj("RatePanel").activeSelf && g.Obj("FinishPanel").activeSelf);
+        Assert.True(g.Obj("RatePanel").activeInHierarchy && g.Obj("FinishPanel").activeInHierarchy);
         Assert.False(g.Data.getCam());
         Assert.Contains("scene 2", g.Run("press GameCanvas BtnMenu", "frames 30"));
         using Game quit = new Game();
