@@ -12,7 +12,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
-        public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+        public Transform parent { get { return parentT; } }
         public Transform root { get { return parentT == null ? this : parentT.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
