@@ -77,13 +77,13 @@ public static class Host
                 default: Engine.Print("unknown command: " + a[0]); break;
             }
         }
-        catch (Exception e) when (!(e is TargetInvocationException))
-        {
-            Engine.Print("error: " + e.Message);
-        }
         catch (TargetInvocationException e)
         {
             Engine.Print("exception: " + e.InnerException);
+        }
+        catch (Exception e)
+        {
+            Engine.Print("error: " + e.Message);
         }
     }
 
