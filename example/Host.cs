@@ -56,6 +56,15 @@ public static class Host
                 case "hold": Input.held.Add(a[1]); Input.down.Add(a[1]); break;
                 case "release": Input.held.Remove(a[1]); break;
                 case "mouse": Input.mousePosition = new Vector3(F(a[1]), F(a[2]), 0); break;
+                case "touch":
+                    Vector2 at = new Vector2(F(a[1]), F(a[2]));
+                    Input.touch = Input.touch == null
+                        ? new Touch { phase = TouchPhase.Began, position = at }
+                        : new Touch { phase = TouchPhase.Moved, position = at, deltaPosition = at - Input.touch.Value.position };
+                    break;
+                case "untouch":
+                    if (Input.touch != null) Input.touch = new Touch { phase = TouchPhase.Ended, position = Input.touch.Value.position };
+                    break;
                 case "click": Engine.Send(Find(a[1]), "OnMouseDown"); break;
                 case "drag":
                     GameObject o = Find(a[1]);

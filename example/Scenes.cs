@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
@@ -49,7 +50,7 @@ public static class Scenes
             {
                 GameObject tile = Add("LEVEL-SELECT" + i, typeof(MenuSegment), typeof(MeshRenderer));
                 tile.transform.SetParent(container.transform, false);
-                tile.transform.localPosition = new Vector3(0, 0, 20);
+                tile.transform.localPosition = new Vector3(0, 0, i == 13 ? 0 : 20);
                 MenuSegment s = tile.GetComponent<MenuSegment>();
                 s.lvl = i;
                 s.texA = new Texture { name = "A" }; s.texC = new Texture { name = "C" };
@@ -70,7 +71,7 @@ public static class Scenes
             foreach (string sfx in "shatter logic switch scread screadStart crateThud bounce door doorExit robotThud portal sensor".Split(' '))
                 Audio(manager, sfx, sfx == "scread" ? 0.05f : 1);
             gameManager gm = manager.GetComponent<gameManager>();
-            gm.json = Directory.GetFiles(Path.Combine(DataDir, "objects")).OrderBy(f => f, StringComparer.Ordinal).Select(Asset).ToArray();
+            gm.json = Catalogue().Select(Asset).ToArray();
             if (LevelsDir != null) gm.lvl = Enumerable.Range(1, 13).Select(n => Asset(Path.Combine(LevelsDir, "lvl" + n + ".json"))).ToArray();
             gm.PortalMat = Enumerable.Range(1, 5).Select(n => new Material { name = "portal" + n }).ToArray();
             GameObject canvas = Add("GameCanvas", typeof(btnManager));
@@ -86,7 +87,8 @@ public static class Scenes
         }
     }
 
-    // Resources.Load: a catalogue code gets its parts and children; other names are blank placeholder art.
+    // Resources.Load: a catalogue code gets its parts and children; a picker code that the catalogue
+    // lacks is placeholder art with a plain level object's parts; other names are blank placeholder art.
     public static GameObject Prefab(string name)
     {
         GameObject go = new GameObject(name);
@@ -102,16 +104,26 @@ public static class Scenes
             Add("Text", typeof(Text)).transform.SetParent(go.transform, false);
             go.tag = "PickButtons";
         }
-        else if (File.Exists(Path.Combine(DataDir, "objects", name + ".json")))
+        else if (File.Exists(Path.Combine(DataDir, "objects", name + ".json")) || Regex.IsMatch(name, Picker))
         {
             Part(go, name);
         }
         return go;
     }
 
+    // The codes that btnManager.CreatePick lays out.
+    const string Picker = "^(A0(0[1-9]|1[0-7])|W0(0[1-9]|1[0-7]|2[1-3])|X0(0[1-9]|1[0-5])|M00[1-5]|S0(0[1-9]|1[0-9]|20))$";
+
+    // The object-data files in the order that gameManager.json holds them.
+    static string[] Catalogue()
+    {
+        return Directory.GetFiles(Path.Combine(DataDir, "objects")).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+    }
+
     static void Part(GameObject go, string code)
     {
-        JsonData d = JsonMapper.ToObject(File.ReadAllText(Path.Combine(DataDir, "objects", code + ".json")));
+        string file = Path.Combine(DataDir, "objects", code + ".json");
+        JsonData d = JsonMapper.ToObject(File.ReadAllText(File.Exists(file) ? file : Catalogue()[0]));
         go.tag = (string)d["tag"];
         go.AddComponent<dynamicStd>();
         go.AddComponent<Rigidbody>().isKinematic = !(bool)d["isPortalable"];

@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             foreach (GameObject o in objects) o.destroyed = true;
             objects.Clear(); pendingDestroy.Clear(); timers.Clear();
-            Input.held.Clear(); Input.down.Clear();
+            Input.held.Clear(); Input.down.Clear(); Input.touch = null;
             now = 0; pendingScene = -1; quit = false;
         }
 
@@ -53,6 +53,8 @@ namespace UnityEngine
             foreach (GameObject o in pendingDestroy.ToList()) Kill(o.transform);
             pendingDestroy.Clear();
             Input.down.Clear();
+            if (Input.touch != null)
+                Input.touch = Input.touch.Value.phase == TouchPhase.Ended ? null : (Touch?)new Touch { phase = TouchPhase.Stationary, position = Input.touch.Value.position };
             if (pendingScene >= 0) LoadNow();
         }
 
@@ -128,18 +130,23 @@ namespace UnityEngine
 
     public static class Input
     {
-        // Set by the host: keys (and "mouse0") held, and those pressed this frame.
+        // Set by the host: keys (and "mouse0") held, and those pressed this frame; one finger's touch.
         public static readonly HashSet<string> held = new HashSet<string>();
         public static readonly HashSet<string> down = new HashSet<string>();
         public static Vector3 mousePosition;
+        public static Touch? touch;
 
         public static bool GetKey(string name) { return held.Contains(name); }
         public static bool GetKeyDown(string name) { return down.Contains(name); }
         public static bool GetMouseButton(int button) { return held.Contains("mouse" + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains("mouse" + button); }
         public static float GetAxis(string axisName) { return 0; }
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
+        public static int touchCount { get { return touch == null ? 0 : 1; } }
+        public static Touch GetTouch(int index)
+        {
+            if (index >= touchCount) throw new ArgumentException("Index out of bounds.");
+            return touch.Value;
+        }
     }
 
     public enum RuntimePlatform { LinuxPlayer, Android }

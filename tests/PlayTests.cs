@@ -179,6 +179,10 @@ public class PlayTests
         Assert.Equal(3, g.Pos("GameCameraObject").x, 3);
         g.Run("frames 600");
         Assert.Equal(5.4f, g.Pos("GameCameraObject").x, 1);
+        Vector3 settled = g.Pos("GameCameraObject");
+        g.Run("touch 640 360", "frames 1", "touch 640 460", "frames 1", "touch 700 560", "frames 1", "untouch", "frames 1");
+        Assert.Equal(settled.x - 0.3f, g.Pos("GameCameraObject").x, 3);
+        Assert.Equal(settled.y - 0.5f, g.Pos("GameCameraObject").y, 3);
         g.Run("press GameCanvas BtnEditor", "frames 1");
         Assert.True(g.Get<Camera>("GameCamera").orthographic);
         float x = g.Pos("GameCameraObject").x;
