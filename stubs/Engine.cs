@@ -53,8 +53,8 @@ namespace UnityEngine
             foreach (GameObject o in pendingDestroy.ToList()) Kill(o.transform);
             pendingDestroy.Clear();
             Input.down.Clear();
-            if (Input.touch != null)
-                Input.touch = Input.touch.Value.phase == TouchPhase.Ended ? null : (Touch?)new Touch { phase = TouchPhase.Stationary, position = Input.touch.Value.position };
+            if (Input.touch?.phase == TouchPhase.Ended) Input.touch = null;
+            else if (Input.touch != null) Input.touch = new Touch { phase = TouchPhase.Stationary, position = Input.touch.Value.position };
             if (pendingScene >= 0) LoadNow();
         }
 

@@ -128,7 +128,7 @@ namespace UnityEngine
 
         public void CancelInvoke() { Engine.timers.RemoveAll(t => t.owner == this && t.method != null); }
 
-        public static void print(object message) { Engine.Print(message == null ? "Null" : message.ToString()); }
+        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class Coroutine { }
