@@ -94,7 +94,7 @@ public class btnManager : MonoBehaviour {
 		}
 
 
-		if(Input.GetKeyDown("r")){
+		if(Input.GetKeyDown("'")){
 			Debug.Log("Scale reset");
 			GameObject[] saved = GameObject.FindGameObjectsWithTag("Obj");
 			for(int i = 0; i < saved.Length; i++){

@@ -740,7 +740,8 @@ public class dynamicStd : MonoBehaviour {
 	void OnTriggerExit(Collider other) {
 		if (mode == "play" && objData != null) {
 			if (objData.isTrigger) {
-				if (other.name == "P001") {
+				triggerCount = triggerCount - 1;
+				if (triggerCount == 0) {
 					for (int i = 0; i < operatorScript.Length; i ++) {
 						operatorScript[i].Deactivate();
 					}
@@ -864,7 +865,7 @@ public class dynamicStd : MonoBehaviour {
 		} else {
 			GameObject reference = transform.parent.gameObject;
 			dynamicStd referenceScript = reference.GetComponent(typeof(dynamicStd)) as dynamicStd;
-			referenceScript.Rotate(45f);
+			referenceScript.Rotate(Angle);
 		}
 	}
 	//function will set the col of the obj

@@ -354,7 +354,7 @@ public class gameManager : MonoBehaviour
             if (sfx == "sensor") { num = 11; }
 
             int q = 0;
-            while (done == false)
+            while (done == false && q < sfxQueue.Length)
             {
                 if (sfxQueue[q] == null)
                 {

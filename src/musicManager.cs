@@ -32,12 +32,13 @@ public class musicManager : MonoBehaviour
     {
         if (state == true)
         {
+            ToggleMusic(false);
             RandomTrack();
         }
         else
         {
             CancelInvoke();
-            music[current].Stop();
+            if (current < music.Length) { music[current].Stop(); }
         }
     }
 
@@ -46,7 +47,7 @@ public class musicManager : MonoBehaviour
         int r = current;
         while (r == current)
         {
-            r = UnityEngine.Random.Range(0, 5);
+            r = UnityEngine.Random.Range(0, 6);
         }
         current = r;
         music[current].Play();

@@ -42,6 +42,10 @@ public class EditorTests
         g.Run("hold v", "drag S018 3.01 1", "release v", "key .", "key ;");
         Assert.True(g.Pos("S018") == new Vector3(3, 1, 0));
         Assert.True(g.Obj("S018").transform.localScale == new Vector3(1.2f, 1.2f, 0.01f));
+        g.Run("key r");
+        Assert.True(g.Obj("S018").transform.localScale == new Vector3(1.2f, 1.2f, 0.01f));
+        g.Run("key '");
+        Assert.True(g.Obj("S018").transform.localScale == new Vector3(0.1f, 0.1f, 0.01f));
         g.Run("key d", "press GameCanvas BtnSave");
         Assert.Null(g.Obj("S018"));
         Assert.DoesNotContain("S018", File.ReadAllText(g.Dir + "/lvl1.json"));

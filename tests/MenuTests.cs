@@ -114,15 +114,16 @@ public class MenuTests
     public void MusicPlaysARandomTrackThenAnotherWhenItEnds()
     {
         using Game g = new Game();
-        string first = Regex.Match(g.Run("frames 1"), "play track[1-5]").Value;
+        string first = Regex.Match(g.Run("frames 1"), "play track[1-6]").Value;
         Assert.NotEqual("", first);
-        string next = Regex.Match(g.Run("frames 3670"), "play track[1-5]").Value;
+        string next = Regex.Match(g.Run("frames 3670"), "play track[1-6]").Value;
         Assert.NotEqual("", next);
         Assert.NotEqual(first, next);
 
         using Game off = new Game();
         off.Data.setMusic(false);
         Assert.DoesNotContain("play track", off.Run("frames 1"));
+        Assert.DoesNotContain("exception", off.Run("press _MusicManager ToggleMusic false"));
     }
 
     [Fact]

@@ -92,7 +92,7 @@ public class PlayTests
         Assert.Contains("play portal", g.Run("enter P020 P001"));
         Assert.Equal(8, g.Pos("A001(Clone)").x, 3);
         Assert.Contains("play logic", g.Run("click P021"));
-        Assert.Equal(45, g.Obj("X009").transform.eulerAngles.z, 3);
+        Assert.Equal(90, g.Obj("X009").transform.eulerAngles.z, 3);
     }
 
     [Fact]
@@ -118,6 +118,7 @@ public class PlayTests
         Assert.NotNull(g.Obj("PART-W002(Clone)"));
         Assert.Equal("play crateThud", g.Run("hit M001 2"));
         Assert.Equal("play bounce", g.Run("hit W015 2"));
+        Assert.DoesNotContain("exception", g.Run(Enumerable.Repeat("hit W015 2", 100).ToArray()));
     }
 
     [Fact]
