@@ -21,7 +21,7 @@ public class GameData {
     public bool cam;
 
 
-    string[] archievements = new string[] { "ACHIEVEMENT_ID_01", "ACHIEVEMENT_ID_02", "ACHIEVEMENT_ID_03",
+    string[] achievements = new string[] { "ACHIEVEMENT_ID_01", "ACHIEVEMENT_ID_02", "ACHIEVEMENT_ID_03",
                                         "ACHIEVEMENT_ID_04", "ACHIEVEMENT_ID_05", "ACHIEVEMENT_ID_06",
                                         "ACHIEVEMENT_ID_07", "ACHIEVEMENT_ID_08", "ACHIEVEMENT_ID_09",
                                         "ACHIEVEMENT_ID_10", "ACHIEVEMENT_ID_11", "ACHIEVEMENT_ID_12",
@@ -127,7 +127,7 @@ public class GameData {
                 levelState[l - 1] = state;
                 if (state == "C")
                 {
-                    Social.ReportProgress(archievements[l - 1], 100, (bool success) => {
+                    Social.ReportProgress(achievements[l - 1], 100, (bool success) => {
                     });
                 }
             }
@@ -139,7 +139,7 @@ public class GameData {
                 levelState[l - 1] = state;
                 if (state == "C")
                 {
-                    Social.ReportProgress(archievements[l - 1], 100, (bool success) => {
+                    Social.ReportProgress(achievements[l - 1], 100, (bool success) => {
                     });
                 }
             }
@@ -279,8 +279,7 @@ public class GameData {
     {
         // Public fields are written under their own names, which load reads back, so renaming one
         // breaks existing files.
-        JsonData test = (JsonData)JsonMapper.ToJson(this);
-        System.IO.File.WriteAllText(filePath, test.ToString());
+        System.IO.File.WriteAllText(filePath, JsonMapper.ToJson(this));
     }
 
 
