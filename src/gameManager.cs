@@ -61,10 +61,9 @@ public class gameManager : MonoBehaviour
             }
             else
             {
-                List<SaveChildObj> tmpObj = new List<SaveChildObj>();
                 bObj.Add(new SaveBlock(lObj.ToArray()));
                 string jsonString = JsonMapper.ToJson(bObj[0]);
-                File.WriteAllText(filePath, jsonString.ToString());
+                File.WriteAllText(filePath, jsonString);
                 jsonString = File.ReadAllText(filePath);
                 dObj = JsonMapper.ToObject(jsonString);
             }
@@ -74,7 +73,7 @@ public class gameManager : MonoBehaviour
         {
             for (int i = -59; i < 60; i++)
             {
-                GameObject GRID = ((GameObject)Instantiate(Resources.Load("GRID"), new Vector3(0, 0, 0), Quaternion.identity));
+                GameObject GRID = ((GameObject)Instantiate(Resources.Load("GRID"), Vector3.zero, Quaternion.identity));
                 LineRenderer LR = GRID.GetComponent<LineRenderer>();
                 LR.material = new Material(Shader.Find("Particles/Additive"));
                 LR.SetColors(new Color(1, 1, 1, 0.1f), new Color(1, 1, 1, 0.1f));
@@ -85,7 +84,7 @@ public class gameManager : MonoBehaviour
             }
             for (int i = -30; i < 31; i++)
             {
-                GameObject GRID = ((GameObject)Instantiate(Resources.Load("GRID"), new Vector3(0, 0, 0), Quaternion.identity));
+                GameObject GRID = ((GameObject)Instantiate(Resources.Load("GRID"), Vector3.zero, Quaternion.identity));
                 LineRenderer LR = GRID.GetComponent<LineRenderer>();
                 LR.material = new Material(Shader.Find("Particles/Additive"));
                 LR.SetColors(new Color(1, 1, 1, 0.25f), new Color(1, 1, 1, 0.25f));
@@ -99,8 +98,7 @@ public class gameManager : MonoBehaviour
         else
         {
 
-			Quaternion tmpQ = Quaternion.Euler(0,0,0);
-            UnityEngine.Object.Instantiate(Resources.Load("MOUNTAINS-04"), new Vector3(-15, -15, 75), tmpQ);
+            UnityEngine.Object.Instantiate(Resources.Load("MOUNTAINS-04"), new Vector3(-15, -15, 75), Quaternion.identity);
 
             playSound = gD.getSound();
         }
@@ -249,7 +247,7 @@ public class gameManager : MonoBehaviour
         bObj.Add(new SaveBlock(lObj.ToArray()));
 
         string jsonString = JsonMapper.ToJson(bObj[0]);
-        File.WriteAllText(filePath, jsonString.ToString());
+        File.WriteAllText(filePath, jsonString);
     }
 
 
@@ -316,8 +314,7 @@ public class gameManager : MonoBehaviour
 
     public Vector3 GetPlayerPosition()
     {
-        Vector3 position = playerObj.transform.position;
-        return position;
+        return playerObj.transform.position;
     }
 
     public void SetPlayerObj(GameObject obj)
