@@ -154,11 +154,11 @@ public class dynamicStd : MonoBehaviour {
 	    	if (mode == "play") {
     			startPos = transform.position;
 	    		cJ = gameObject.AddComponent(typeof(ConfigurableJoint)) as ConfigurableJoint;
-				cJ.anchor = new Vector3(0,0,0);
-				cJ.axis = new Vector3(0,0,0);
+				cJ.anchor = Vector3.zero;
+				cJ.axis = Vector3.zero;
 				cJ.autoConfigureConnectedAnchor = false;
 				cJ.connectedAnchor = startPos;
-				cJ.secondaryAxis = new Vector3(0,0,0);
+				cJ.secondaryAxis = Vector3.zero;
 				cJ.enablePreprocessing = false;
 				
 				SoftJointLimit limit = new SoftJointLimit();
@@ -192,7 +192,7 @@ public class dynamicStd : MonoBehaviour {
 		      		}
 	      		}
 	      		to = from - to;
-	      		from = new Vector3(0f,0f,0f);
+	      		from = Vector3.zero;
 				//journey length
 				journeyLength = Vector3.Distance(from, to);
 	    	}
@@ -216,8 +216,8 @@ public class dynamicStd : MonoBehaviour {
     	//set up turner
     	if (objData.isTurner) {
     		hinge = coll.gameObject.AddComponent<HingeJoint>();
-    		hinge.axis = new Vector3(0,0,1);
-    		hinge.anchor = new Vector3(0,0,0);
+    		hinge.axis = Vector3.forward;
+    		hinge.anchor = Vector3.zero;
     		hinge.enablePreprocessing = false;
     		//limits
     		JointLimits limits = hinge.limits;
@@ -241,7 +241,6 @@ public class dynamicStd : MonoBehaviour {
     	}
     	//Set up object visibility
     	if (!objData.isVisible && mode == "play") {
-    		MeshRenderer meshRend = gameObject.GetComponent<MeshRenderer>();
     		gameObject.GetComponent<MeshRenderer>().enabled = false;
 		}
     	//Set up colour
@@ -509,8 +508,7 @@ public class dynamicStd : MonoBehaviour {
 				if (portalOutputDist > (portalInputDist+0.001)) {
 					//if portal input object is on the side of the portal that the operator is on
 					if (Vector3.Angle(transform.rotation * Vector3.right, portalInputObj.transform.position - transform.position) > 90.0f) {
-						//set up velocity and position for exit logic
-						Vector3 tempPortalPosition = portalOutputObj.transform.position;
+						//set up velocity for exit logic
 						Vector3 tempPortalVelocity = portalInputRb.velocity;
 						if (portalInputVel.magnitude > tempPortalVelocity.magnitude) {
 							tempPortalVelocity = portalInputVel;
@@ -686,7 +684,6 @@ public class dynamicStd : MonoBehaviour {
 							portalInputVec = coll.ClosestPointOnBounds(portalInputObj.transform.position) - portalInputObj.transform.position;
 							portalOutputObj.transform.position = operatorScript[0].transform.position + (Quaternion.AngleAxis((operatorScript[0].transform.eulerAngles.z - transform.eulerAngles.z), Vector3.forward)*portalInputVec);
 							portalOutputObj.transform.rotation = portalInputObj.transform.rotation;
-							Vector3 tempPortalPosition = portalOutputObj.transform.position;
 							Vector3 tempPortalVelocity = portalInputRb.velocity;
 							//velocity bug fixer
 							if (portalInputVel.magnitude > tempPortalVelocity.magnitude) {
@@ -861,7 +858,7 @@ public class dynamicStd : MonoBehaviour {
 	//function will rotate the object around the z axis
 	public void Rotate(float Angle) {
 		if (objData.isParent) {
-			transform.Rotate(new Vector3(0,0,1), Angle);
+			transform.Rotate(Vector3.forward, Angle);
 		} else {
 			GameObject reference = transform.parent.gameObject;
 			dynamicStd referenceScript = reference.GetComponent(typeof(dynamicStd)) as dynamicStd;
