@@ -82,7 +82,7 @@ public class MenuSegment : MonoBehaviour {
             {
                 if (count > pause)
                 {
-                    transform.localPosition = Vector3.MoveTowards(transform.localPosition, new Vector3(0, 0, 0), 1f);
+                    transform.localPosition = Vector3.MoveTowards(transform.localPosition, Vector3.zero, 1f);
                 }
             }
         }

@@ -6,7 +6,7 @@ public class gameCamera : MonoBehaviour
     public float mouseSensitivity = 10.0F;
     float speed = 5f;
 
-    Vector3 offsetPosition = new Vector3(0, 0, 0);
+    Vector3 offsetPosition = Vector3.zero;
     Vector3 gotoPosition = new Vector3(0, 0, -5f);
     float dampTime = 0.8f;
     private Vector3 velocity = Vector3.zero;

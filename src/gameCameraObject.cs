@@ -6,8 +6,8 @@ public class gameCameraObject : MonoBehaviour
     public float mouseSensitivity = 10.0F;
     float speed = 0.005f;
 
-    Vector3 offsetPosition = new Vector3(0, 0, 0);
-    Vector3 gotoPosition = new Vector3(0, 0, 0);
+    Vector3 offsetPosition = Vector3.zero;
+    Vector3 gotoPosition = Vector3.zero;
     bool gotoActive = true;
     bool immediate = true;
     float dampTime = 1f;
@@ -33,8 +33,6 @@ public class gameCameraObject : MonoBehaviour
         devMode = gD.getDev();
         GameObject tempObj = GameObject.Find("_Manager");
         gameManagerScript = (gameManager)tempObj.GetComponent(typeof(gameManager));
-        float h = Input.GetAxis("Horizontal") * 30;
-        float v = Input.GetAxis("Vertical") * 10;
         targetRotation = Quaternion.Euler(10, -15, 0);
     }
 
@@ -133,7 +131,7 @@ public class gameCameraObject : MonoBehaviour
                 }
             }
             transform.rotation = Quaternion.identity;
-            offsetPosition = new Vector3(0, 0, 0);
+            offsetPosition = Vector3.zero;
         }
     }
 

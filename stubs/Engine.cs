@@ -140,7 +140,6 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return down.Contains(name); }
         public static bool GetMouseButton(int button) { return held.Contains("mouse" + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains("mouse" + button); }
-        public static float GetAxis(string axisName) { return 0; }
         public static int touchCount { get { return touch == null ? 0 : 1; } }
         public static Touch GetTouch(int index)
         {
