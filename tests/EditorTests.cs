@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-// Job 23: the level editor.
+// The level editor.
 public class EditorTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-9 and 24: splash, logo, menu, settings, links, music, sign-in, saved state.
+// Splash, logo, menu, settings, links, music, sign-in, saved state.
 public class MenuTests
 {
     [Fact]

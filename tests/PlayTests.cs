@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-// Jobs 10-22: the game scene in play mode.
+// The game scene in play mode.
 public class PlayTests
 {
     [Fact]
