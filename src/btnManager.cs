@@ -156,9 +156,6 @@ public class btnManager : MonoBehaviour {
 		}else{
 			gD.setCam(true);
 		}
-
-		GameObject temp = GameObject.Find("GameCameraObject");
-		gameCameraObject gameCamScript = (gameCameraObject) temp.GetComponent(typeof(gameCameraObject));
 	}
 
 	public void BtnRestart(){
