@@ -35,8 +35,8 @@ public class MenuLevelContainer : MonoBehaviour
 				c += 0.01f;
 				if(c > 3.14f){c -= 3.14f;}
 		
-				Quaternion newNewRot = Quaternion.Euler(Mathf.Sin(c)*5,Mathf.Sin(c)*5,0);
-				transform.rotation = newNewRot;
+				Quaternion swayRot = Quaternion.Euler(Mathf.Sin(c)*5,Mathf.Sin(c)*5,0);
+				transform.rotation = swayRot;
 			}
 		}
 	}

@@ -391,19 +391,19 @@ public class dynamicStd : MonoBehaviour {
 			//activate lasers and laseroperated doors ect.
 			if (objData.isLaser || objData.isPortalLaser) {
 				if (activated) {
-					Ray laserLog = new Ray(transform.position, transform.right);
-					RaycastHit laserLogHit;
+					Ray laserRay = new Ray(transform.position, transform.right);
+					RaycastHit laserRayHit;
 					if (lasers[0].laser) {
 						for(int i = 0; i < lasers.Length; i ++) {
-							lasers[i].laser.SetPosition(0, laserLog.origin+(new Vector3(0f,0f,lasers[i].transform.position.z)));
+							lasers[i].laser.SetPosition(0, laserRay.origin+(new Vector3(0f,0f,lasers[i].transform.position.z)));
 							lasers[i].laser.enabled = false;
 						}
 					}
 					capsule.enabled = false;
-					if (Physics.Raycast(laserLog, out laserLogHit, 100.0f, layerMask, QueryTriggerInteraction.Collide)) {
+					if (Physics.Raycast(laserRay, out laserRayHit, 100.0f, layerMask, QueryTriggerInteraction.Collide)) {
 						//create portals
-						if (gameManagerScript.getObjData(laserLogHit.transform.name).isPortalLaser) {
-							portalLaserOtherScript = laserLogHit.collider.gameObject.GetComponent<dynamicStd>();
+						if (gameManagerScript.getObjData(laserRayHit.transform.name).isPortalLaser) {
+							portalLaserOtherScript = laserRayHit.collider.gameObject.GetComponent<dynamicStd>();
 							portalLaserOtherScript.operatorScript[0].activated = true;
 							portalLaserOtherEnabled = true;
 						} else {
@@ -414,13 +414,13 @@ public class dynamicStd : MonoBehaviour {
 						}
 						if (lasers[0].laser) {
 							for (int i = 0; i < lasers.Length; i ++) {
-								lasers[i].laser.SetPosition(1, laserLogHit.point+(new Vector3(0f,0f,lasers[i].transform.position.z)));
+								lasers[i].laser.SetPosition(1, laserRayHit.point+(new Vector3(0f,0f,lasers[i].transform.position.z)));
 								lasers[i].laser.enabled = true;
 							}
 						}
-						capsule.center = new Vector3((laserLogHit.point - laserLog.origin).magnitude/2, 0, 0);
+						capsule.center = new Vector3((laserRayHit.point - laserRay.origin).magnitude/2, 0, 0);
 	    				capsule.direction = 0;
-	    				capsule.height = (laserLogHit.point - laserLog.origin).magnitude;
+	    				capsule.height = (laserRayHit.point - laserRay.origin).magnitude;
 	    				capsule.enabled = true;
 	    				capsule.radius = 0.005f;
 					} else {
@@ -430,7 +430,7 @@ public class dynamicStd : MonoBehaviour {
 						}
 						if (lasers[0].laser) {
 							for (int i = 0; i < lasers.Length; i ++) {
-								lasers[i].laser.SetPosition(1, laserLog.GetPoint(100)+(new Vector3(0f,0f,lasers[i].transform.position.z)));
+								lasers[i].laser.SetPosition(1, laserRay.GetPoint(100)+(new Vector3(0f,0f,lasers[i].transform.position.z)));
 								lasers[i].laser.enabled = true;
 							}
 						}
